@@ -3,6 +3,7 @@ using System;
 using System.Runtime.Remoting;
 using System.Security.Policy;
 using System.Reflection;
+using ITestLoader;
 
 namespace TestHarness
 {
@@ -67,7 +68,7 @@ namespace TestHarness
           ObjectHandle local = ad.CreateInstance("Loader", "TestHarness.Loader");
           object testharness = local.Unwrap();
           Console.Write("\n  {0}", testharness);
-          ITestLoader testHarness = (ITestLoader)testharness;
+          ITestLoader.ITestLoader testHarness = (ITestLoader.ITestLoader)testharness;
           Callback callback = new Callback();
           testHarness.setCallBack(callback);
           testHarness.testHarness(msg);
