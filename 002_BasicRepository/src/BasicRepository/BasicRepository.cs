@@ -6,7 +6,7 @@ namespace BasicRepository
 {
     public class BasicRepository
     {
-        static string RepoPath = @"../../../REPOSITORY/";
+        static string RepoPath = (string)System.AppDomain.CurrentDomain.GetData("RepoPath") ?? @"../../../REPOSITORY/";
 
         public void setPath(string path)
         {

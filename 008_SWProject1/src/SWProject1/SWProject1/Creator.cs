@@ -61,6 +61,7 @@ namespace TestHarness
           Evidence evidence = AppDomain.CurrentDomain.Evidence;
           
           AppDomain ad = AppDomain.CreateDomain("ChildDomain", evidence,adSetup);
+          ad.SetData("RepoPath", new BasicRepository.BasicRepository().getPath());
           ad.Load("Loader");
           showAssemblies(ad);
           Console.Write("\n\n");

@@ -1,0 +1,81 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace TestHarness.Tests
+{
+    /* Runs TestExecutive.exe under Mono from its own folder, as the README does */
+    public class TestExecutiveRunTests
+    {
+        static readonly string Project4 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+            "../../../003_TestExecutive/src/19_projects/Project_4/"));
+
+        static string newFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "harness" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /* a repository other than the default, holding the example's test drivers and code */
+        static string newRepository()
+        {
+            string repository = newFolder();
+            foreach (string dll in Directory.GetFiles(Project4 + "REPOSITORY", "*.dll"))
+                File.Copy(dll, repository + Path.GetFileName(dll));
+            return repository;
+        }
+
+        static string runTestExecutive(params string[] args)
+        {
+            var start = new ProcessStartInfo("mono", "TestExecutive.exe " + string.Join(" ", args))
+            {
+                WorkingDirectory = Project4 + "TestExecutive/bin/Debug",
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (Process run = Process.Start(start))
+            {
+                string output = run.StandardOutput.ReadToEnd();
+                run.WaitForExit();
+                Assert.Equal(0, run.ExitCode);
+                return output;
+            }
+        }
+
+        [Fact]
+        public void RunsExampleRequestsAndReadsTheLogsBack()
+        {
+            string repository = newRepository();
+            string output = runTestExecutive(Project4 + "requests", repository, "Ann20161005100000.xml", "Bob20161006113000.xml");
+
+            Assert.True(File.Exists(repository + "Ann20161005100000.xml"));
+            Assert.True(File.Exists(repository + "Bob20161006113000.xml"));
+            Assert.Contains("returned to the client is :\nTest Author = Ann", output);
+            Assert.Contains("Result for : TestDriver2.dll is test passed", output);
+            Assert.Contains("Result for : TestDriver3.dll is Attempted to divide by zero.", output);
+            Assert.Contains("Client Demanding full Log \nRetrieving logs from repository \nTest Author = Ann", output);
+            Assert.Contains("Client Demanding partial Log \nRetrieving logs from repository\nTest Author = Bob", output);
+            Assert.Contains("\n Test Result = test passed", output);
+        }
+
+        [Fact]
+        public void ErrorPathsArePrintedAndNoLogIsWritten()
+        {
+            Assert.Contains("Index was outside the bounds of the array.", runTestExecutive(Project4 + "requests"));
+
+            string repository = newRepository();
+            string requests = newFolder();
+            string example = File.ReadAllText(Project4 + "requests/BobRequest.xml");
+            File.WriteAllText(requests + "Missing.xml", example.Replace("Bob", "Cy").Replace("TestDriver2.dll", "NoDriver.dll"));
+            File.WriteAllText(requests + "Outside.xml", example.Replace("Bob", "Dee").Replace(">CodeToTest2.dll", ">../CodeToTest2.dll"));
+            string output = runTestExecutive(requests, repository, "Nobody.xml", "Nobody.xml");
+
+            Assert.Contains(repository + "NoDriver.dll", output);
+            Assert.Contains("path \"../CodeToTest2.dll\" is outside of its folder", output);
+            Assert.Empty(Directory.GetFiles(repository, "*.xml"));
+            Assert.Contains("Client Demanding full Log \n\n\n  Could not find file \"" + repository + "Nobody.xml\"", output);
+        }
+    }
+}
