@@ -58,6 +58,14 @@ namespace TestHarness.Tests
             Assert.Contains("Client Demanding full Log \nRetrieving logs from repository \nTest Author = Ann", output);
             Assert.Contains("Client Demanding partial Log \nRetrieving logs from repository\nTest Author = Bob", output);
             Assert.Contains("\n Test Result = test passed", output);
+
+            /* a test driver whose library file is not named as its class */
+            string requests = newFolder();
+            File.Copy(repository + "TestDriver2.dll", repository + "Renamed.dll");
+            File.WriteAllText(requests + "Eve.xml", File.ReadAllText(Project4 + "requests/BobRequest.xml").Replace("Bob", "Eve").Replace("TestDriver2.dll", "Renamed.dll"));
+            output = runTestExecutive(requests, repository, "Eve20161006113000.xml", "Eve20161006113000.xml");
+            Assert.Contains("Result for : Renamed.dll is test passed", output);
+            Assert.Contains("\nTest Name = CodeToTest2 test\n Test Result = test passed", output);
         }
 
         [Fact]

@@ -64,7 +64,7 @@ namespace TestHarness
             {
               ITest testDrivers = (ITest)Activator.CreateInstance(type);
               TestData td;
-              td.Name = type.Name;
+              td.Name = Path.GetFileNameWithoutExtension(file);
               td.testDriver = testDrivers;
               testDriver.Add(td);
             }
