@@ -3,5 +3,5 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build
-cd 003_TestExecutive/src/19_projects/Project_4/TestExecutive/bin/Debug
+cd src/TestExecutive/bin/Debug
 mono TestExecutive.exe ../../../requests ../../../REPOSITORY/ Ann20161005100000.xml Bob20161006113000.xml

@@ -8,8 +8,8 @@ namespace TestHarness.Tests
     /* Runs TestExecutive.exe under Mono from its own folder, as the README does */
     public class TestExecutiveRunTests
     {
-        static readonly string Project4 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-            "../../../003_TestExecutive/src/19_projects/Project_4/"));
+        static readonly string Source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+            "../../../src/"));
 
         static string newFolder()
         {
@@ -22,7 +22,7 @@ namespace TestHarness.Tests
         static string newRepository()
         {
             string repository = newFolder();
-            foreach (string dll in Directory.GetFiles(Project4 + "REPOSITORY", "*.dll"))
+            foreach (string dll in Directory.GetFiles(Source + "REPOSITORY", "*.dll"))
                 File.Copy(dll, repository + Path.GetFileName(dll));
             return repository;
         }
@@ -31,7 +31,7 @@ namespace TestHarness.Tests
         {
             var start = new ProcessStartInfo("mono", "TestExecutive.exe " + string.Join(" ", args))
             {
-                WorkingDirectory = Project4 + "TestExecutive/bin/Debug",
+                WorkingDirectory = Source + "TestExecutive/bin/Debug",
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             };
@@ -48,7 +48,7 @@ namespace TestHarness.Tests
         public void RunsExampleRequestsAndReadsTheLogsBack()
         {
             string repository = newRepository();
-            string output = runTestExecutive(Project4 + "requests", repository, "Ann20161005100000.xml", "Bob20161006113000.xml");
+            string output = runTestExecutive(Source + "requests", repository, "Ann20161005100000.xml", "Bob20161006113000.xml");
 
             Assert.True(File.Exists(repository + "Ann20161005100000.xml"));
             Assert.True(File.Exists(repository + "Bob20161006113000.xml"));
@@ -62,7 +62,7 @@ namespace TestHarness.Tests
             /* a test driver whose library file is not named as its class */
             string requests = newFolder();
             File.Copy(repository + "TestDriver2.dll", repository + "Renamed.dll");
-            File.WriteAllText(requests + "Eve.xml", File.ReadAllText(Project4 + "requests/BobRequest.xml").Replace("Bob", "Eve").Replace("TestDriver2.dll", "Renamed.dll"));
+            File.WriteAllText(requests + "Eve.xml", File.ReadAllText(Source + "requests/BobRequest.xml").Replace("Bob", "Eve").Replace("TestDriver2.dll", "Renamed.dll"));
             output = runTestExecutive(requests, repository, "Eve20161006113000.xml", "Eve20161006113000.xml");
             Assert.Contains("Result for : Renamed.dll is test passed", output);
             Assert.Contains("\nTest Name = CodeToTest2 test\n Test Result = test passed", output);
@@ -71,11 +71,11 @@ namespace TestHarness.Tests
         [Fact]
         public void ErrorPathsArePrintedAndNoLogIsWritten()
         {
-            Assert.Contains("Index was outside the bounds of the array.", runTestExecutive(Project4 + "requests"));
+            Assert.Contains("Index was outside the bounds of the array.", runTestExecutive(Source + "requests"));
 
             string repository = newRepository();
             string requests = newFolder();
-            string example = File.ReadAllText(Project4 + "requests/BobRequest.xml");
+            string example = File.ReadAllText(Source + "requests/BobRequest.xml");
             File.WriteAllText(requests + "Missing.xml", example.Replace("Bob", "Cy").Replace("TestDriver2.dll", "NoDriver.dll"));
             File.WriteAllText(requests + "Outside.xml", example.Replace("Bob", "Dee").Replace(">CodeToTest2.dll", ">../CodeToTest2.dll"));
             string output = runTestExecutive(requests, repository, "Nobody.xml", "Nobody.xml");
