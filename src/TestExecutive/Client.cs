@@ -9,8 +9,7 @@ namespace TestExecutive
     {
         static String xmlToString(String fileName)
         {
-            String xml_doc = File.ReadAllText(fileName);
-            return xml_doc;
+            return File.ReadAllText(fileName);
         }
         public void ClientTestRequest(string path)
         {

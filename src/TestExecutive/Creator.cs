@@ -40,8 +40,8 @@ namespace TestHarness
 
      private static  void showAssemblies(AppDomain ad)
      {
-        Assembly[] ass = ad.GetAssemblies();
-        foreach (Assembly assembly in ass)
+        Assembly[] assemblies = ad.GetAssemblies();
+        foreach (Assembly assembly in assemblies)
            Console.Write("\n  {0}", assembly);
      }
      [LoaderOptimization(LoaderOptimization.MultiDomainHost)]
@@ -67,9 +67,8 @@ namespace TestHarness
           Console.Write("\n\n");
 
           ObjectHandle local = ad.CreateInstance("Loader", "TestHarness.Loader");
-          object testharness = local.Unwrap();
-          Console.Write("\n  {0}", testharness);
-          ITestLoader.ITestLoader testHarness = (ITestLoader.ITestLoader)testharness;
+          ITestLoader.ITestLoader testHarness = (ITestLoader.ITestLoader)local.Unwrap();
+          Console.Write("\n  {0}", testHarness);
           Callback callback = new Callback();
           testHarness.setCallBack(callback);
           testHarness.testHarness(msg);

@@ -25,7 +25,7 @@ namespace TestHarness
 
     AppDomain ad = null;
     IReply reply_ = null;
-    List<TestData> testDriver = new List<TestData>();
+    List<TestData> testDrivers = new List<TestData>();
     struct TestData
     {
       public string Name;
@@ -62,11 +62,11 @@ namespace TestHarness
           {
             if (type.IsClass && typeof(ITest).IsAssignableFrom(type))
             {
-              ITest testDrivers = (ITest)Activator.CreateInstance(type);
+              ITest testDriver = (ITest)Activator.CreateInstance(type);
               TestData td;
               td.Name = Path.GetFileNameWithoutExtension(file);
-              td.testDriver = testDrivers;
-              testDriver.Add(td);
+              td.testDriver = testDriver;
+              testDrivers.Add(td);
             }
           }
         }
@@ -77,15 +77,15 @@ namespace TestHarness
         Console.Write("\n\n  {0}\n\n", ex.Message);
         return false;
       }
-      return testDriver.Count > 0;
+      return testDrivers.Count > 0;
     }
     //----< run the test driver by executing test method and logging the result >---
     private void run( string msg)
     {
       SortedDictionary<string, string> testresult = new SortedDictionary<string, string>();
-      if (testDriver.Count == 0) return;
+      if (testDrivers.Count == 0) return;
       //Run test driver
-      foreach (TestData td in testDriver)
+      foreach (TestData td in testDrivers)
       {
         Console.Write("\n  testing {0}", td.Name);
         try
@@ -125,25 +125,25 @@ namespace TestHarness
         //Parse xml to get the test driver and its relative test code
         foreach (var m in incomingMsg.getTestList())
         {
-          var path1 = m.getAuthor() + m.getTimeStamp().ToString("yyyyMMddHHmmss");
-          var path2 = "../../temp";
+          var folderName = m.getAuthor() + m.getTimeStamp().ToString("yyyyMMddHHmmss");
+          var tempRoot = "../../temp";
           //temp last working directory
-          path = combineWithin(path2, path1);
+          path = combineWithin(tempRoot, folderName);
           if (!Directory.Exists(path))
           {
             Directory.CreateDirectory(path);
           }
           //Load Test driver from repository
-          var tempfile = combineWithin(br.getPath(), m.getTestDriver());
-          var filename = combineWithin(path, m.getTestDriver());
-          File.Copy(tempfile, filename, true);
+          var repoFile = combineWithin(br.getPath(), m.getTestDriver());
+          var tempFile = combineWithin(path, m.getTestDriver());
+          File.Copy(repoFile, tempFile, true);
           //Load Test code from repository
           foreach (var n in m.getTestCode())
           {
-            tempfile = combineWithin(br.getPath(), n);
-            filename = combineWithin(path, n);
-            File.Copy(tempfile, filename, true);
-            File.SetAttributes(filename, FileAttributes.Normal);
+            repoFile = combineWithin(br.getPath(), n);
+            tempFile = combineWithin(path, n);
+            File.Copy(repoFile, tempFile, true);
+            File.SetAttributes(tempFile, FileAttributes.Normal);
           }
         }
         return path;
@@ -177,10 +177,10 @@ namespace TestHarness
           System.Console.Write("\n  Please enter path to libraries on command line\n\n");
           return;
         }
-        Loader te = new Loader();
-        te.setCallBack(reply_);
-        if (te.LoadTests(path))
-        te.run(msg);
+        Loader loader = new Loader();
+        loader.setCallBack(reply_);
+        if (loader.LoadTests(path))
+        loader.run(msg);
         else
         System.Console.Write("\n  couldn't load tests");
         Console.Write("\n\n");
